@@ -182,7 +182,9 @@ namespace Diagnostics.Helpers
 
             protected override void OnEventWritten(EventWrittenEventArgs eventData)
             {
-                if (eventData.EventName == "EventCounters" && eventData.Payload?[0] is IDictionary<string, object> payload
+                // Self-describing events such as EventCounters reach every listener, enabled or not.
+                if (eventData.EventName == "EventCounters" && eventData.EventSource.Name == eventSourceName
+                    && eventData.Payload?[0] is IDictionary<string, object> payload
                     && payload["Name"] is string name)
                 {
                     Counter.Set(name, Convert.ToDouble(payload.TryGetValue("Mean", out var mean) ? mean : payload["Increment"]));
