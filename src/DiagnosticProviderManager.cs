@@ -6,8 +6,8 @@ using System.Linq;
 namespace CMS.Framework.Diagnostics
 {
     /// <summary>
-    /// Ordered register of providers. Add rejects a provider whose EventName matches one already
-    /// held.
+    /// Ordered register of providers. Add and Insert reject a provider whose EventName matches one
+    /// already held.
     /// </summary>
     public class DiagnosticProviderManager : IList<DiagnosticProvider>
     {
@@ -81,6 +81,7 @@ namespace CMS.Framework.Diagnostics
 
         public void Insert(int index, DiagnosticProvider item)
         {
+            ThrowIfHadName(item.EventName);
             providers.Insert(index, item);
         }
 

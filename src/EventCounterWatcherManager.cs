@@ -24,7 +24,16 @@ namespace CMS.Framework.Diagnostics
         /// <summary>
         /// Returns a new list on each call, so later changes to the watchers do not affect it.
         /// </summary>
-        public IReadOnlyList<EventCounterCreaterIdentity> Identities => wachers.Select(x => x.Identity).ToList();
+        public IReadOnlyList<EventCounterCreaterIdentity> Identities
+        {
+            get
+            {
+                lock (locker)
+                {
+                    return wachers.Select(x => x.Identity).ToList();
+                }
+            }
+        }
 
         public void AddRange(IEnumerable<EventCounterWacher> wachers)
         {
